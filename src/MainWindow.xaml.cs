@@ -362,8 +362,8 @@ namespace Selveria
     return JSON.stringify(values);
 })()", 0, "Yakın Sol Cam Bilgileri");
 
-                // Returns one string, not an array. That is why it is parsed directly and does not
-                // go through ExtractJsonArray.
+                // Returns one string, not an array, so it does not go through ExtractJsonArray. Like
+                // the arrays it comes JSON-encoded twice, so it is parsed twice.
                 string BeyanJson = await ExecScriptAsync(@"(function() {
     const el = document.querySelector('#main_form\\:textareaBeyanAciklama');
     const value = el?.value?.trim() || '';
@@ -403,7 +403,7 @@ namespace Selveria
                     string YakinSolCamBilgileriActualJson = ExtractJsonArray(yakinSolCamBilgileriJson);
                     string[] YakinSolCamBilgileriArray = JsonSerializer.Deserialize<string[]>(YakinSolCamBilgileriActualJson);
 
-                    string BeyanAciklama = JsonSerializer.Deserialize<string>(BeyanJson);
+                    string BeyanAciklama = JsonSerializer.Deserialize<string>(JsonSerializer.Deserialize<string>(BeyanJson));
 
 
                     // These indices are positions in the arrays the scripts build. For the
@@ -427,8 +427,8 @@ namespace Selveria
                         TesisKodu = SafeGet(ReceteBilgileriArray, 6),
                         TesisAdi = SafeGet(ReceteBilgileriArray, 1),
                         ReceteTarihi = SafeGet(ReceteBilgileriArray, 0),
-                        MuracaatTarihi = SafeGet(ReceteBilgileriArray, 3),
-                        TeslimTarihi = SafeGet(ReceteBilgileriArray, 4),
+                        MuracaatTarihi = SafeGet(ReceteBilgileriArray, 4),
+                        TeslimTarihi = SafeGet(ReceteBilgileriArray, 3),
                         ProtokolNo = SafeGet(ReceteBilgileriArray, 5),
                         DrAdi = SafeGet(ReceteBilgileriArray, 2),
                         DrTescilNo = SafeGet(ReceteBilgileriArray, 7),
