@@ -19,7 +19,7 @@ namespace Selveria.Services
         public ApiService()
         {
             // One HttpClient per ApiService instance is reused for all calls. The empty relative
-            // URI in PostAsync resolves to the base address: PANEL_API_URL when it is set, else BaseUrl.
+            // URI in PostAsync resolves to PANEL_API_URL when it is set, else to BaseUrl.
             _httpClient = new HttpClient { BaseAddress = new System.Uri(System.Environment.GetEnvironmentVariable("PANEL_API_URL") ?? BaseUrl) };
         }
         public async Task<LoginResponseData> GetLoginTokenAsync(string email, string password)
