@@ -46,6 +46,10 @@ namespace Selveria
 
         public bool IsSelveriaNavigating { get; set; }
 
+        // Created once in Loaded. The view buttons await the same one, so every core gets the
+        // shared environment.
+        private Task<CoreWebView2Environment>? _envTask;
+
         public MainWindow()
         {
             InitializeComponent();
@@ -68,7 +72,7 @@ namespace Selveria
 
                 // Both views share one environment and one user data folder, so they share a
                 // single profile on disk.
-                var env = await CoreWebView2Environment.CreateAsync(null, userDataFolder);
+                var env = await (_envTask = CoreWebView2Environment.CreateAsync(null, userDataFolder));
 
 
                // Zoom is set before the cores exist. For the panel it is set again once
@@ -480,11 +484,12 @@ namespace Selveria
                     };
 
 
-                    // Both files go to the current working directory and are overwritten on every
-                    // read. They are written before the user is asked, so a "No" still leaves them
-                    // on disk.
-                    File.WriteAllText("recete.json", JsonSerializer.Serialize(recete, new JsonSerializerOptions { WriteIndented = true }));
-                    File.WriteAllText("gozluk.json", JsonSerializer.Serialize(gozluk, new JsonSerializerOptions { WriteIndented = true }));
+                    // Both files go to the user's local application-data folder (Selveria) and are
+                    // overwritten on every read. They are written before the user is asked, so a "No"
+                    // still leaves them on disk.
+                    var klasor = Directory.CreateDirectory(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Selveria")).FullName;
+                    File.WriteAllText(System.IO.Path.Combine(klasor, "recete.json"), JsonSerializer.Serialize(recete, new JsonSerializerOptions { WriteIndented = true }));
+                    File.WriteAllText(System.IO.Path.Combine(klasor, "gozluk.json"), JsonSerializer.Serialize(gozluk, new JsonSerializerOptions { WriteIndented = true }));
 
 
                     var sonuc = MessageBox.Show(
@@ -549,12 +554,12 @@ namespace Selveria
             }
         }
 
-        // 🔧 Hatalı karakter temizliği ve güvenli erişim
+        // 🔧 Güvenli erişim. The values arrive JSON-decoded, so they are returned unchanged.
         public static string? SafeGet(string[] array, int index)
         {
             if (array == null) return null;
             if (index >= array.Length) return null;
-            return Regex.Unescape(array[index]);
+            return array[index];
         }
     }
 
@@ -655,7 +660,7 @@ if (saveButtonLink1) {
         
         }
         /// <summary>
-        /// If this runs before Loaded finishes, the core is created without the shared environment.
+        /// If this runs before Loaded finishes, the core is created with Loaded's shared environment.
         /// The login page is loaded only when the view is not already on a portal address.
         /// </summary>
         private async void ShowMedula(object sender, RoutedEventArgs e)
@@ -664,11 +669,12 @@ if (saveButtonLink1) {
             webViewMedula.Visibility = Visibility.Visible;
             webViewSelveria.Visibility = Visibility.Collapsed;
             if (webViewMedula.CoreWebView2 == null)
-                await webViewMedula.EnsureCoreWebView2Async();
+                await webViewMedula.EnsureCoreWebView2Async(await _envTask!);
 
             string currentUrl = webViewMedula.Source?.ToString() ?? "";
             if (!currentUrl.StartsWith("https://gss.sgk.gov.tr/Optik_Firma2_Web"))
                 webViewMedula.CoreWebView2.Navigate("https://gss.sgk.gov.tr/Optik_Firma2_Web/login.faces");
+            webViewMedula.NavigationCompleted -= SetZoomMedula;
             webViewMedula.NavigationCompleted += SetZoomMedula;
         }
 
@@ -684,12 +690,13 @@ if (saveButtonLink1) {
             webViewMedula.Visibility = Visibility.Collapsed;
             webViewSelveria.Visibility = Visibility.Visible;
             if (webViewSelveria.CoreWebView2 == null)
-                await webViewSelveria.EnsureCoreWebView2Async();
+                await webViewSelveria.EnsureCoreWebView2Async(await _envTask!);
 
             // Loaded already navigates the panel with the token, so this tokenless load happens
             // only when the view has no address yet.
             if (string.IsNullOrEmpty(webViewSelveria.Source?.ToString()))
                 webViewSelveria.CoreWebView2.Navigate("https://panel.selveria.example");
+            webViewSelveria.NavigationCompleted -= SetZoomSelveria;
             webViewSelveria.NavigationCompleted += SetZoomSelveria;
         }
 

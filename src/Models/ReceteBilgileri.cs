@@ -10,7 +10,7 @@ namespace Selveria.Models
         public string FirmaAdi { get; set; }
         public string AdresBilgisi { get; set; }
         public string MesulMudur { get; set; }
-        public int? Telefon { get; set; }
+        public string Telefon { get; set; }
 
         // Hasta Bilgileri
         public string TcKimlik { get; set; }
