@@ -81,7 +81,7 @@ namespace Selveria
 
                 // Handlers are attached before EnsureCoreWebView2Async so they are in place when
                 // initialization completes.
-                webViewSelveria.CoreWebView2InitializationCompleted += (s, g) =>
+                webViewSelveria.CoreWebView2InitializationCompleted += (s, args) =>
                 {
                     if (webViewSelveria.CoreWebView2 != null)
                     {
@@ -92,7 +92,7 @@ namespace Selveria
                     }
 
                 };
-                webViewMedula.CoreWebView2InitializationCompleted += (s, @as) =>
+                webViewMedula.CoreWebView2InitializationCompleted += (s, args) =>
                 {
                     if (webViewMedula.CoreWebView2 != null)
                     {
@@ -114,8 +114,8 @@ namespace Selveria
                 webViewMedula.CoreWebView2.NavigationStarting += MedulaNavigating;
                 webViewSelveria.CoreWebView2.NavigationStarting += SelveriaNavigating;
 
-                webViewSelveria.CoreWebView2.NavigationCompleted += SelveriaNavigationComplated;
-                webViewMedula.CoreWebView2.NavigationCompleted += MedulaNavigatingComplated;
+                webViewSelveria.CoreWebView2.NavigationCompleted += SelveriaNavigationCompleted;
+                webViewMedula.CoreWebView2.NavigationCompleted += MedulaNavigationCompleted;
 
 
 
@@ -128,12 +128,12 @@ namespace Selveria
 
 
         }
-        private void MedulaNavigatingComplated(object sender, CoreWebView2NavigationCompletedEventArgs e)
+        private void MedulaNavigationCompleted(object sender, CoreWebView2NavigationCompletedEventArgs e)
         {
             IsMedulaNavigating = false;
         }
 
-        private void SelveriaNavigationComplated(object sender, CoreWebView2NavigationCompletedEventArgs e)
+        private void SelveriaNavigationCompleted(object sender, CoreWebView2NavigationCompletedEventArgs e)
         {
             IsSelveriaNavigating = false;
         }
