@@ -188,8 +188,8 @@ namespace Selveria
 })()", 1000, "Hasta Bilgileri");
 
 
-                string raporBilgileriJson = await ExecScriptAsync(@"(function() {
-    let receteLabelValues3 = Array.from(document.querySelectorAll('#main_form\\:gridReceteBilgileri .ilabel2'))
+                string receteBilgileriJson = await ExecScriptAsync(@"(function() {
+    let receteLabelValues = Array.from(document.querySelectorAll('#main_form\\:gridReceteBilgileri .ilabel2'))
         .map(label => label.textContent.trim());
     let inputValues = [
         document.getElementById('main_form:verilisTarih')?.value || '',
@@ -204,7 +204,7 @@ namespace Selveria
     ];
     let textareaValue = document.querySelector(`textarea[name='main_form\\:j_id_5y']`)?.value.trim() || '';
     let allValues = [
-        ...receteLabelValues3,
+        ...receteLabelValues,
         ...inputValues,
         ...selectValues,
         textareaValue
@@ -215,7 +215,7 @@ namespace Selveria
 
 
                 // The frame checkbox becomes the string 'True' or 'False', not a boolean.
-                string uzakGozlükBilgileriJson = await ExecScriptAsync(@"(function() {
+                string uzakGozlukBilgileriJson = await ExecScriptAsync(@"(function() {
     let uzakInputValues = [
         document.getElementById('main_form:text72')?.value || '',
         document.getElementById('main_form:text205')?.value || ''
@@ -385,10 +385,10 @@ namespace Selveria
                     string hastaBilgileriActualJson = ExtractJsonArray(hastaBilgileriJson);
                     string[] hastaBilgileriArray = JsonSerializer.Deserialize<string[]>(hastaBilgileriActualJson);
 
-                    string ReceteBilgileriActualJson = ExtractJsonArray(raporBilgileriJson);
+                    string ReceteBilgileriActualJson = ExtractJsonArray(receteBilgileriJson);
                     string[] ReceteBilgileriArray = JsonSerializer.Deserialize<string[]>(ReceteBilgileriActualJson);
 
-                    string UzakGozlukBilgileriActualJson = ExtractJsonArray(uzakGozlükBilgileriJson);
+                    string UzakGozlukBilgileriActualJson = ExtractJsonArray(uzakGozlukBilgileriJson);
                     string[] UzakGozlukBilgileriArray = JsonSerializer.Deserialize<string[]>(UzakGozlukBilgileriActualJson);
 
                     string UzakSagCamBilgileriActualJson = ExtractJsonArray(uzakSagCamGozlukBilgileriJson);
@@ -585,9 +585,9 @@ namespace Selveria
                     // The listener lives in the page document. A new document needs it again,
                     // which is why this runs on each completed navigation.
                     await webViewMedula.CoreWebView2.ExecuteScriptWithResultAsync(@"
-const saveButtonLink1 = document.getElementById(`main_form:j_id_ge`);
-if (saveButtonLink1) {
-    saveButtonLink1.addEventListener('click', function () {
+const saveButtonLink = document.getElementById(`main_form:j_id_ge`);
+if (saveButtonLink) {
+    saveButtonLink.addEventListener('click', function () {
         console.log('Reçete kayıt edildi.');
         window.chrome.webview.postMessage(22);
     });
