@@ -18,7 +18,7 @@ namespace Selveria
             InitializeComponent();
 
             // Prefill only when a user name is stored.
-            var (username, password) = RememberMeHelper.LocalCredentials();
+            var (username, password) = RememberMeHelper.LoadCredentials();
             if (!string.IsNullOrEmpty(username))
             {
                 UserName.Text = username;

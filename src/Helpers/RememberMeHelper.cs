@@ -28,7 +28,7 @@ namespace Selveria.Helpers
         }
 
         // Kaydedilmiş bilgileri getir
-        public static (string Username, string Password) LocalCredentials()
+        public static (string Username, string Password) LoadCredentials()
         {
             var credential = new Credential { Target = TargetName };
 

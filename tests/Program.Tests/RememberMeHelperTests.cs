@@ -14,10 +14,10 @@ namespace Selveria.Tests
             try
             {
                 RememberMeHelper.SaveCredentials("optik", "gizli");
-                Assert.Equal(("optik", "gizli"), RememberMeHelper.LocalCredentials());
+                Assert.Equal(("optik", "gizli"), RememberMeHelper.LoadCredentials());
 
                 RememberMeHelper.Clear();
-                Assert.Equal((string.Empty, string.Empty), RememberMeHelper.LocalCredentials());
+                Assert.Equal((string.Empty, string.Empty), RememberMeHelper.LoadCredentials());
             }
             finally
             {
