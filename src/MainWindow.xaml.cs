@@ -602,17 +602,17 @@ if (saveButtonLink) {
         }
 
         /// <summary>
-        /// The timeout argument is a wait before the script runs, not a limit on how long it runs.
+        /// The delay argument is a wait in milliseconds before the script runs.
         /// A failing script does not throw. It returns the description plus the error text, and
         /// that text only fails later when it is parsed as JSON.
         /// </summary>
-        private async Task<string> ExecScriptAsync(string script, int timeout, string desc)
+        private async Task<string> ExecScriptAsync(string script, int delay, string desc)
         {
             try
             {
                 // Scripts are awaited one after another, so these waits add up. The first read
                 // waits 1000 ms and the others wait 0.
-                await Task.Delay(timeout);
+                await Task.Delay(delay);
 
                 var result = await webViewMedula.CoreWebView2.ExecuteScriptWithResultAsync(script);
                 Console.WriteLine(desc + " çalıştırıldı.");
