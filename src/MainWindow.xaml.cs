@@ -553,7 +553,7 @@ namespace Selveria
             }
         }
 
-        // 🔧 Güvenli erişim. The values arrive JSON-decoded, so they are returned unchanged.
+        // Güvenli erişim. The values arrive JSON-decoded, so they are returned unchanged.
         public static string? SafeGet(string[] array, int index)
         {
             if (array == null) return null;
@@ -735,9 +735,7 @@ if (saveButtonLink) {
                 if (IsSelveriaNavigating || IsMedulaNavigating) return;
 
                 ZoomFactorMedula = webViewMedula.ZoomFactor;
-                // Sets the user setting and the property in one step, before the settings are
-                // saved.
-                ZoomFactorMedula = Selveria.Properties.Settings.Default.MedulaZoomValue = ZoomFactorMedula;
+                Selveria.Properties.Settings.Default.MedulaZoomValue = ZoomFactorMedula;
                 Selveria.Properties.Settings.Default.Save();
         }
 
